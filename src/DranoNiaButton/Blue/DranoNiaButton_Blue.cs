@@ -1,0 +1,204 @@
+using System;
+using Markdig;
+using Markdig.Syntax;
+using Markdig.Syntax.Inlines;
+using Markdig.Renderers;
+using Markdig.Renderers.Html;
+using Markdig.Helpers;
+using Markdig.Parsers;
+
+namespace DranoNia.MarkdigExtension.DranoNiaButton.Blue
+{
+    /// <summary>
+    /// Inline node for a blue button written as !bb!label(url)!bb!.
+    /// </summary>
+    public class DranoNiaButtonBlue : LeafInline
+    {
+        #region Inline
+
+        #region Label
+
+        /// <summary>
+        /// Both slices are ranges into the source text, with Start and End inclusive.
+        /// </summary>
+        private StringSlice m_label;
+        public StringSlice Label
+        {
+            get
+            {
+                return m_label;
+            }
+            set
+            {
+                m_label = value;
+            }
+        }
+
+        #endregion
+
+        #region URL
+
+        private StringSlice m_url;
+        public StringSlice URL
+        {
+            get
+            {
+                return m_url;
+            }
+            set
+            {
+                m_url = value;
+            }
+        }
+
+        #endregion
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Matches !bb!label(url)!bb!. It shares the '!' trigger with the other custom parsers.
+    /// </summary>
+    internal class DranoNiaButtonBlueInlineParser : InlineParser
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DranoNiaButtonBlueInlineParser"/> class.
+        /// </summary>
+        public DranoNiaButtonBlueInlineParser()
+        {
+            OpeningCharacters = new[] { '!' };
+        }
+
+        /// <summary>
+        /// Tries to match an inline parser.
+        /// </summary>
+        /// <param name="processor">The inline processor.</param>
+        /// <param name="slice">The text slice.</param>
+        /// <returns><c>true</c> if the match is successful; <c>false</c> otherwise.</returns>
+        public override bool Match(InlineProcessor processor, ref StringSlice slice)
+        {
+            char         c;
+            int          labelStart   = -1;
+            int          labelEnd     = -1;
+            int          labelLength  = -1;
+            int          urlStart     = -1;
+            int          urlEnd       = -1;
+
+            try
+            {
+                // This holds the position of the opening '!', not a length. It becomes the start
+                // of the source span.
+                labelLength = slice.Start;
+
+                // The opening marker is four characters long: "!bb!".
+                if (slice.PeekCharExtra(1) != 'b' || slice.PeekCharExtra(2) != 'b' || slice.PeekCharExtra(3) != '!')
+                    return false;
+
+                slice.NextChar();
+                slice.NextChar();
+                slice.NextChar();
+                slice.NextChar();
+
+                c = slice.CurrentChar;
+                labelStart = slice.Start;
+
+                // The label runs up to the first '('. It may contain '!' but not '('.
+                while (!c.IsZero() && c != '(')
+                {
+                    labelEnd = slice.Start;
+                    slice.NextChar();
+                    c = slice.CurrentChar;
+                }
+
+                // Fails when there is no '(' or the label is empty.
+                if ((slice.CurrentChar != '(') || labelStart == -1 || labelEnd == -1)
+                    return false;
+
+                // The label slice is taken before the URL scan moves the slice on.
+                StringSlice slice_label = new StringSlice(slice.Text, labelStart, labelEnd);
+
+                // Steps over '('. c still holds '(' here, so the next loop is entered.
+                slice.NextChar();
+
+                urlStart = slice.Start;
+                urlEnd = -1;
+
+                // The URL ends at the first ')'.
+                while (!c.IsZero() && c != ')')
+                {
+                    urlEnd = slice.Start;
+                    slice.NextChar();
+                    c = slice.CurrentChar;
+                }
+
+                // ')' must be directly followed by "!bb!".
+                if ((slice.CurrentChar != ')' || slice.PeekCharExtra(1) != '!' || slice.PeekCharExtra(2) != 'b' || slice.PeekCharExtra(3) != 'b' || slice.PeekCharExtra(4) != '!') || urlStart == -1 || urlEnd == -1)
+                    return false;
+
+                StringSlice slice_url = new StringSlice(slice.Text, urlStart, urlEnd);
+                
+                // Five steps move past ")!bb!". For example, "!bb!Hi(a.io)!bb!" leaves Start at
+                // 16, so the span is 0..15.
+                slice.NextChar();
+                slice.NextChar();
+                slice.NextChar();
+                slice.NextChar();
+                slice.NextChar();
+
+                int line, column;
+                
+                processor.Inline = new DranoNiaButtonBlue()
+                {
+                    Span   = new SourceSpan(processor.GetSourcePosition(labelLength, out line, out column),
+                                            processor.GetSourcePosition(slice.Start - 1)),
+                    Line   = line,
+                    Column = column,
+                    Label  = slice_label,
+                    URL    = slice_url
+                };
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // An exception here means "no match".
+                return false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Writes a centred table button with the "buttonblue" link class. The plain fallback drops the
+    /// URL and shows [label].
+    /// </summary>
+    class DranoNiaButtonBlueRenderer : HtmlObjectRenderer<DranoNiaButtonBlue>
+    {
+        protected override void Write(HtmlRenderer renderer, DranoNiaButtonBlue obj)
+        {
+            if (renderer.EnableHtmlForInline)
+            {
+                renderer.Write("<table cellspacing='0' cellpadding='0' border='0' width='100%'>\r\n" +
+                           "                           <tr>\r\n" +
+                           "                             <td class='button' align='center'>\r\n" +
+                           "                               <table cellspacing='0' cellpadding='0' border='0'>\r\n" +
+                           "                                 <tr>\r\n" +
+                           "                                   <td class='buttoncontent' align='center'><a class='buttonblue' href=\"")
+                        .WriteEscapeUrl(obj.URL.ToString())
+                        .Write("\" target='_blank'>&nbsp;&nbsp;")
+                        .WriteEscape(obj.Label.ToString())
+                        .Write("&nbsp;&nbsp;</a></td>\r\n" +
+                           "                                 </tr>\r\n" +
+                           "                               </table>\r\n" +
+                           "                             </td>\r\n" +
+                           "                           </tr>\r\n" +
+                           "                         </table>");
+            }
+            else
+            {
+                renderer.Write("[")
+                        .WriteEscape(obj.Label.ToString())
+                        .Write("]");
+            }
+        }
+    }
+}

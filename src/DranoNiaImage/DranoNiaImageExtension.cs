@@ -1,0 +1,57 @@
+using Markdig;
+using Markdig.Parsers;
+using Markdig.Renderers;
+using Markdig.Renderers.Html;
+using DranoNia.MarkdigExtension.DranoNiaImage.Illustration;
+using DranoNia.MarkdigExtension.DranoNiaImage.Picture;
+using System;
+using System.Linq;
+
+namespace DranoNia.MarkdigExtension.DranoNiaImage
+{
+    /// <summary>
+    /// Registers the picture and illustration parsers and their HTML renderers.
+    /// </summary>
+    class DranoNiaImageExtension : IMarkdownExtension
+    {
+
+        /// <summary>
+        /// Both parsers open on '!', and each returns false on text that is not its own marker, so
+        /// the other parser can still try it.
+        /// </summary>
+        public void Setup(MarkdownPipelineBuilder pipeline)
+        {
+            var extensions = pipeline.InlineParsers;
+            if (!extensions.Contains<DranoNiaImageIllustrationInlineParser>())
+            {
+                extensions.Add(new DranoNiaImageIllustrationInlineParser());
+            }
+            if (!extensions.Contains<DranoNiaImagePictureInlineParser>())
+            {
+                extensions.Add(new DranoNiaImagePictureInlineParser());
+            }
+        }
+
+        /// <summary>
+        /// Renderers are only added for an HTML renderer; any other renderer gets nothing and these
+        /// inlines are not written.
+        /// </summary>
+        public void Setup(MarkdownPipeline pipeline, IMarkdownRenderer renderer)
+        {
+            var htmlRenderer = renderer as HtmlRenderer;
+            var extensions = htmlRenderer?.ObjectRenderers;
+            if (extensions == null)
+            {
+                return;
+            }
+            if (!extensions.Contains<DranoNiaImageIllustrationRenderer>())
+            {
+                extensions.Add(new DranoNiaImageIllustrationRenderer());
+            }
+            if (!extensions.Contains<DranoNiaImagePictureRenderer>())
+            {
+                extensions.Add(new DranoNiaImagePictureRenderer());
+            }
+        }
+    }
+}
