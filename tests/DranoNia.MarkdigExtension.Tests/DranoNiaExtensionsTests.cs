@@ -75,6 +75,18 @@ namespace DranoNia.MarkdigExtension.Tests
         }
 
         [Fact]
+        public void PictureAndIllustrationWithImageOnlyWriteNoAnchorAndNoCaption()
+        {
+            Assert.Equal("<p><table cellspacing='0' cellpadding='0' border='0' width='100%'><tr><td class='imageborder'>"
+                + "<table cellspacing='0' cellpadding='0' border='0'><tr><td class='imagecontent'>"
+                + "<img class='picture' src=\"only.png\"/></td></tr></table></td></tr></table></p>\n",
+                Html("!pic!only.png!pic!"));
+            Assert.Equal("<p><table cellspacing='0' cellpadding='0' border='0' width='100%'><tr><td class='imageborder' align='center'>"
+                + "<img class='illustration' src=\"only.png\"/></td></tr></table></p>\n",
+                Html("!ill!only.png!ill!"));
+        }
+
+        [Fact]
         public void MarkdownLinkOpensInNewTarget()
         {
             Assert.Equal("<p><a href=\"http://x.io\" target=\"_blank\">x</a></p>\n", Html("[x](http://x.io)"));

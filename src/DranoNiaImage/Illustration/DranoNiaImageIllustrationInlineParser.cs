@@ -65,8 +65,8 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Illustration
                 StringSlice imageURL = new StringSlice(slice.Text, firstPosition, lastPosition);
                 StringSlice linkURL;
                 StringSlice footNote;
-                linkURL = new StringSlice();
-                footNote = new StringSlice();
+                linkURL = new StringSlice(string.Empty);
+                footNote = new StringSlice(string.Empty);
 
                 // Check if there is [footnote]
                 if (slice.CurrentChar == '[')

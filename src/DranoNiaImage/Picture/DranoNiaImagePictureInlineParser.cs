@@ -65,8 +65,8 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Picture
                 StringSlice imageURL = new StringSlice(slice.Text, firstPosition, lastPosition);
                 StringSlice linkURL;
                 StringSlice footNote;
-                footNote = new StringSlice();
-                linkURL = new StringSlice();
+                footNote = new StringSlice(string.Empty);
+                linkURL = new StringSlice(string.Empty);
 
                 // Check if there is [footnote]
                 if (slice.CurrentChar == '[')
