@@ -116,6 +116,14 @@ namespace DranoNia.MarkdigExtension.Tests
         [InlineData("!bb!Hi(a.io!bb!")]
         [InlineData("!pic![cap]!pic!")]
         [InlineData("!pic!a.png[]!pic!")]
+        [InlineData("!bb!Hi()x)!bb!")]
+        [InlineData("!bg!Hi()x)!bg!")]
+        [InlineData("!br!Hi()x)!br!")]
+        [InlineData("!by!Hi()x)!by!")]
+        [InlineData("!pic!a.png[]x]!pic!")]
+        [InlineData("!ill!a.png[]x]!ill!")]
+        [InlineData("!pic!a.png()x)!pic!")]
+        [InlineData("!ill!a.png()x)!ill!")]
         public void MalformedMarkupStaysLiteral(string markdown)
         {
             Assert.Equal($"<p>{markdown}</p>\n", Html(markdown));

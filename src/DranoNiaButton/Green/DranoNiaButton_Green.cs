@@ -117,8 +117,9 @@ namespace DranoNia.MarkdigExtension.DranoNiaButton.Green
                 // The label slice is taken before the URL scan moves the slice on.
                 StringSlice slice_label = new StringSlice(slice.Text, labelStart, labelEnd);
 
-                // Steps over '('. c still holds '(' here, so the next loop is entered.
+                // Steps over '(' and reads the first URL character, so an empty URL "()" fails.
                 slice.NextChar();
+                c = slice.CurrentChar;
 
                 urlStart = slice.Start;
                 urlEnd = -1;

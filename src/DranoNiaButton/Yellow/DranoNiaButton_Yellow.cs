@@ -117,8 +117,9 @@ namespace DranoNia.MarkdigExtension.DranoNiaButton.Yellow
                 // The label slice is taken here, before the URL scan moves the slice on.
                 StringSlice slice_label = new StringSlice(slice.Text, labelStart, labelEnd);
                 
-                // Steps over '('. c still holds '(' at this point, which lets the next loop begin.
+                // Steps over '(' and reads the first URL character, so an empty URL "()" fails.
                 slice.NextChar();
+                c = slice.CurrentChar;
 
                 urlStart = slice.Start;
                 urlEnd = -1;

@@ -72,11 +72,10 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Illustration
                 if (slice.CurrentChar == '[')
                 {
                     slice.NextChar();
+                    c = slice.CurrentChar;
                     firstPosition = slice.Start;
 
                     lastPosition = -1;
-                    // c still holds '[' here, which is not zero or ']', so the loop is entered and
-                    // the first character is read inside it.
                     while (!c.IsZero() && c != ']')
                     {
                         lastPosition = slice.Start;
@@ -99,11 +98,10 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Illustration
                 if (slice.CurrentChar == '(')
                 {
                     slice.NextChar();
+                    c = slice.CurrentChar;
                     firstPosition = slice.Start;
 
                     lastPosition = -1;
-                    // c still holds the character that ended the previous loop, never ')' here, so
-                    // the loop is entered.
                     while (!c.IsZero() && c != ')')
                     {
                         lastPosition = slice.Start;
