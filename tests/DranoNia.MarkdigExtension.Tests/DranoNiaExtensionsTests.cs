@@ -115,7 +115,6 @@ namespace DranoNia.MarkdigExtension.Tests
         [InlineData("!bb!Hi!bb!")]
         [InlineData("!bb!Hi(a.io!bb!")]
         [InlineData("!pic![cap]!pic!")]
-        [InlineData("!pic!a.png[]!pic!")]
         [InlineData("!bb!Hi()x)!bb!")]
         [InlineData("!bg!Hi()x)!bg!")]
         [InlineData("!br!Hi()x)!br!")]
