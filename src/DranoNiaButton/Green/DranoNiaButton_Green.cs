@@ -80,15 +80,15 @@ namespace DranoNia.MarkdigExtension.DranoNiaButton.Green
             char         c;
             int          labelStart   = -1;
             int          labelEnd     = -1;
-            int          labelLength  = -1;
+            int          startPosition = -1;
             int          urlStart     = -1;
             int          urlEnd       = -1;
 
             try
             {
-                // This holds the position of the opening '!', not a length. It becomes the start
+                // This holds the position of the opening '!'. It becomes the start
                 // of the source span.
-                labelLength = slice.Start;
+                startPosition = slice.Start;
 
                 // The opening marker is four characters long: "!bg!".
                 if (slice.PeekCharExtra(1) != 'b' || slice.PeekCharExtra(2) != 'g' || slice.PeekCharExtra(3) != '!')
@@ -150,7 +150,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaButton.Green
                 
                 processor.Inline = new DranoNiaButtonGreen()
                 {
-                    Span   = new SourceSpan(processor.GetSourcePosition(labelLength, out line, out column),
+                    Span   = new SourceSpan(processor.GetSourcePosition(startPosition, out line, out column),
                                             processor.GetSourcePosition(slice.Start - 1)),
                     Line   = line,
                     Column = column,

@@ -64,13 +64,13 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Excel
             char         c;
             int          labelStart   = -1;
             int          labelEnd     = -1;
-            int          labelLength  = -1;
+            int          startPosition = -1;
 
             try
             {
-                // This holds the position of the opening '!', not a length. It becomes the start
+                // This holds the position of the opening '!'. It becomes the start
                 // of the source span.
-                labelLength = slice.Start;
+                startPosition = slice.Start;
 
                 // Offsets 1 and 2 after the current '!' must be "e!".
                 if (slice.PeekCharExtra(1) != 'e' || slice.PeekCharExtra(2) != '!')
@@ -108,7 +108,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Excel
                 
                 processor.Inline = new DranoNiaLabelExcel()
                 {
-                    Span   = new SourceSpan(processor.GetSourcePosition(labelLength, out line, out column),
+                    Span   = new SourceSpan(processor.GetSourcePosition(startPosition, out line, out column),
                                             processor.GetSourcePosition(slice.Start - 1)),
                     Line   = line,
                     Column = column,

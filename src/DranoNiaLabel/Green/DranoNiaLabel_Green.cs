@@ -65,13 +65,13 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Green
             char         c;
             int          labelStart   = -1;
             int          labelEnd     = -1;
-            int          labelLength  = -1;
+            int          startPosition = -1;
 
             try
             {
-                // This holds the position of the opening '!', not a length. It becomes the start
+                // This holds the position of the opening '!'. It becomes the start
                 // of the node's source span.
-                labelLength = slice.Start;
+                startPosition = slice.Start;
 
                 // The opening '!' is the current character, so offsets 1 and 2 must be "g!".
                 if (slice.PeekCharExtra(1) != 'g' || slice.PeekCharExtra(2) != '!')
@@ -113,7 +113,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Green
                 // In the example above that is 0..10.
                 processor.Inline = new DranoNiaLabelGreen()
                 {
-                    Span   = new SourceSpan(processor.GetSourcePosition(labelLength, out line, out column),
+                    Span   = new SourceSpan(processor.GetSourcePosition(startPosition, out line, out column),
                                             processor.GetSourcePosition(slice.Start - 1)),
                     Line   = line,
                     Column = column,
