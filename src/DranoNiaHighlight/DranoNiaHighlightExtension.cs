@@ -20,10 +20,10 @@ namespace DranoNia.MarkdigExtension.DranoNiaHighlight
         /// </summary>
         public void Setup(MarkdownPipelineBuilder pipeline)
         {
-            var extensions = pipeline.InlineParsers;
-            if (!extensions.Contains<DranoNiaHighlightYellowInlineParser>())
+            var inlineParsers = pipeline.InlineParsers;
+            if (!inlineParsers.Contains<DranoNiaHighlightYellowInlineParser>())
             {
-                extensions.Add(new DranoNiaHighlightYellowInlineParser());
+                inlineParsers.Add(new DranoNiaHighlightYellowInlineParser());
             }
         }
 
@@ -34,14 +34,14 @@ namespace DranoNia.MarkdigExtension.DranoNiaHighlight
         public void Setup(MarkdownPipeline pipeline, IMarkdownRenderer renderer)
         {
             var htmlRenderer = renderer as HtmlRenderer;
-            var extensions = htmlRenderer?.ObjectRenderers;
-            if (extensions == null)
+            var objectRenderers = htmlRenderer?.ObjectRenderers;
+            if (objectRenderers == null)
             {
                 return;
             }
-            if (!extensions.Contains<DranoNiaHighlightYellowRenderer>())
+            if (!objectRenderers.Contains<DranoNiaHighlightYellowRenderer>())
             {
-                extensions.Add(new DranoNiaHighlightYellowRenderer());
+                objectRenderers.Add(new DranoNiaHighlightYellowRenderer());
             }
         }
     }

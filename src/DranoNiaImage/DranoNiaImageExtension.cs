@@ -21,14 +21,14 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage
         /// </summary>
         public void Setup(MarkdownPipelineBuilder pipeline)
         {
-            var extensions = pipeline.InlineParsers;
-            if (!extensions.Contains<DranoNiaImageIllustrationInlineParser>())
+            var inlineParsers = pipeline.InlineParsers;
+            if (!inlineParsers.Contains<DranoNiaImageIllustrationInlineParser>())
             {
-                extensions.Add(new DranoNiaImageIllustrationInlineParser());
+                inlineParsers.Add(new DranoNiaImageIllustrationInlineParser());
             }
-            if (!extensions.Contains<DranoNiaImagePictureInlineParser>())
+            if (!inlineParsers.Contains<DranoNiaImagePictureInlineParser>())
             {
-                extensions.Add(new DranoNiaImagePictureInlineParser());
+                inlineParsers.Add(new DranoNiaImagePictureInlineParser());
             }
         }
 
@@ -39,18 +39,18 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage
         public void Setup(MarkdownPipeline pipeline, IMarkdownRenderer renderer)
         {
             var htmlRenderer = renderer as HtmlRenderer;
-            var extensions = htmlRenderer?.ObjectRenderers;
-            if (extensions == null)
+            var objectRenderers = htmlRenderer?.ObjectRenderers;
+            if (objectRenderers == null)
             {
                 return;
             }
-            if (!extensions.Contains<DranoNiaImageIllustrationRenderer>())
+            if (!objectRenderers.Contains<DranoNiaImageIllustrationRenderer>())
             {
-                extensions.Add(new DranoNiaImageIllustrationRenderer());
+                objectRenderers.Add(new DranoNiaImageIllustrationRenderer());
             }
-            if (!extensions.Contains<DranoNiaImagePictureRenderer>())
+            if (!objectRenderers.Contains<DranoNiaImagePictureRenderer>())
             {
-                extensions.Add(new DranoNiaImagePictureRenderer());
+                objectRenderers.Add(new DranoNiaImagePictureRenderer());
             }
         }
     }

@@ -24,22 +24,22 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel
         /// </summary>
         public void Setup(MarkdownPipelineBuilder pipeline)
         {
-            var extensions = pipeline.InlineParsers;
-            if (!extensions.Contains<DranoNiaButtonBlueInlineParser>())
+            var inlineParsers = pipeline.InlineParsers;
+            if (!inlineParsers.Contains<DranoNiaButtonBlueInlineParser>())
             {
-                extensions.Add(new DranoNiaButtonBlueInlineParser());
+                inlineParsers.Add(new DranoNiaButtonBlueInlineParser());
             }
-            if (!extensions.Contains<DranoNiaButtonGreenInlineParser>())
+            if (!inlineParsers.Contains<DranoNiaButtonGreenInlineParser>())
             {
-                extensions.Add(new DranoNiaButtonGreenInlineParser());
+                inlineParsers.Add(new DranoNiaButtonGreenInlineParser());
             }
-            if (!extensions.Contains<DranoNiaButtonRedInlineParser>())
+            if (!inlineParsers.Contains<DranoNiaButtonRedInlineParser>())
             {
-                extensions.Add(new DranoNiaButtonRedInlineParser());
+                inlineParsers.Add(new DranoNiaButtonRedInlineParser());
             }
-            if (!extensions.Contains<DranoNiaButtonYellowInlineParser>())
+            if (!inlineParsers.Contains<DranoNiaButtonYellowInlineParser>())
             {
-                extensions.Add(new DranoNiaButtonYellowInlineParser());
+                inlineParsers.Add(new DranoNiaButtonYellowInlineParser());
             }
         }
 
@@ -50,26 +50,26 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel
         public void Setup(MarkdownPipeline pipeline, IMarkdownRenderer renderer)
         {
             var htmlRenderer = renderer as HtmlRenderer;
-            var extensions = htmlRenderer?.ObjectRenderers;
-            if (extensions == null)
+            var objectRenderers = htmlRenderer?.ObjectRenderers;
+            if (objectRenderers == null)
             {
                 return;
             }
-            if (!extensions.Contains<DranoNiaButtonBlueRenderer>())
+            if (!objectRenderers.Contains<DranoNiaButtonBlueRenderer>())
             {
-                extensions.Add(new DranoNiaButtonBlueRenderer());
+                objectRenderers.Add(new DranoNiaButtonBlueRenderer());
             }
-            if (!extensions.Contains<DranoNiaButtonGreenRenderer>())
+            if (!objectRenderers.Contains<DranoNiaButtonGreenRenderer>())
             {
-                extensions.Add(new DranoNiaButtonGreenRenderer());
+                objectRenderers.Add(new DranoNiaButtonGreenRenderer());
             }
-            if (!extensions.Contains<DranoNiaButtonRedRenderer>())
+            if (!objectRenderers.Contains<DranoNiaButtonRedRenderer>())
             {
-                extensions.Add(new DranoNiaButtonRedRenderer());
+                objectRenderers.Add(new DranoNiaButtonRedRenderer());
             }
-            if (!extensions.Contains<DranoNiaButtonYellowRenderer>())
+            if (!objectRenderers.Contains<DranoNiaButtonYellowRenderer>())
             {
-                extensions.Add(new DranoNiaButtonYellowRenderer());
+                objectRenderers.Add(new DranoNiaButtonYellowRenderer());
             }
         }
     }
