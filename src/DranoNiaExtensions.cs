@@ -1,4 +1,5 @@
 using Markdig;
+using DranoNia.MarkdigExtension.DranoNiaButton;
 using DranoNia.MarkdigExtension.DranoNiaButton.Blue;
 using DranoNia.MarkdigExtension.DranoNiaButton.Green;
 using DranoNia.MarkdigExtension.DranoNiaButton.Red;

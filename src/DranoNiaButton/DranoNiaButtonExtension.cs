@@ -9,7 +9,7 @@ using DranoNia.MarkdigExtension.DranoNiaButton.Yellow;
 using System;
 using System.Linq;
 
-namespace DranoNia.MarkdigExtension.DranoNiaLabel
+namespace DranoNia.MarkdigExtension.DranoNiaButton
 {
     /// <summary>
     /// Registers the parsers for the four button colours and, for HTML output only, their
