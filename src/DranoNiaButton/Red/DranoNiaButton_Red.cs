@@ -160,7 +160,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaButton.Red
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // An exception here means "no match".
                 return false;

@@ -161,7 +161,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaButton.Yellow
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // An exception here means "no match".
                 return false;

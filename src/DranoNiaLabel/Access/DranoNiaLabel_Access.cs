@@ -116,7 +116,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Access
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // An exception here means "no match".
                 return false;

@@ -117,7 +117,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Excel
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // An exception here means "no match", not an error reported to the caller.
                 return false;

@@ -122,7 +122,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Green
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any exception is treated as "no match", so the text is left to the other
                 // parsers.

@@ -72,7 +72,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Red
                 return true;
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }

@@ -72,7 +72,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Yellow
                 return true;
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
