@@ -13,7 +13,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Blue
             if (renderer.EnableHtmlForInline)
             {
                 renderer.Write(
-                    $"<span class=\"labelblue\"><span style=\"color: #fff\"><strong>")
+                    "<span class=\"labelblue\"><span style=\"color: #fff\"><strong>")
                     .WriteEscape(obj.Label).Write("</strong></span></span>");
             }
             else

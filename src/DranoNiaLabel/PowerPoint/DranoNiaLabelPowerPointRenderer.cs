@@ -13,7 +13,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.PowerPoint
             if (renderer.EnableHtmlForInline)
             {
                 renderer.Write(
-                    $"<span class=\"labelpowerpoint\"><span style=\"color: #fff\"><strong>")
+                    "<span class=\"labelpowerpoint\"><span style=\"color: #fff\"><strong>")
                     .WriteEscape(obj.Label).Write("</strong></span></span>");
             }
             else

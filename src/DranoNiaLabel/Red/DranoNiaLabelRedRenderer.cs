@@ -13,7 +13,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Red
             if (renderer.EnableHtmlForInline)
             {
                 renderer.Write(
-                    $"<span class=\"labelred\"><span style=\"color: #fff\"><strong>")
+                    "<span class=\"labelred\"><span style=\"color: #fff\"><strong>")
                     .WriteEscape(obj.Label).Write("</strong></span></span>");
             }
             else

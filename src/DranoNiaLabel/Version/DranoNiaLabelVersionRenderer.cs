@@ -13,7 +13,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Version
             if (renderer.EnableHtmlForInline)
             {
                 renderer.Write(
-                    $"<span class=\"labelversion\"><span style=\"color: #fff\"><strong>")
+                    "<span class=\"labelversion\"><span style=\"color: #fff\"><strong>")
                     .WriteEscape(obj.Label).Write("</strong></span></span>");
             }
             else

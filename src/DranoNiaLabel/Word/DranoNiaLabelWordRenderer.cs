@@ -13,7 +13,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaLabel.Word
             if (renderer.EnableHtmlForInline)
             {
                 renderer.Write(
-                    $"<span class=\"labelword\"><span style=\"color: #fff\"><strong>")
+                    "<span class=\"labelword\"><span style=\"color: #fff\"><strong>")
                     .WriteEscape(obj.Label).Write("</strong></span></span>");
             }
             else
