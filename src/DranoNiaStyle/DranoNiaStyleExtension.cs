@@ -30,19 +30,11 @@ namespace DranoNia.MarkdigExtension.DranoNiaStyle
         /// </summary>
         private static void PipelineOnDocumentProcessed(MarkdownDocument document)
         {
-            LinkInline link = null;
             foreach (var node in document.Descendants())
             {
-                if (node is Block)
+                if (node is LinkInline link)
                 {
-                }
-                else if (node is Inline)
-                {
-                    link = node as LinkInline;
-                    if (link != null)
-                    {
-                        link.GetAttributes().AddProperty("target", "_blank");
-                    }
+                    link.GetAttributes().AddProperty("target", "_blank");
                 }
             }
         }
