@@ -63,10 +63,8 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Picture
                 // StringSlice takes an inclusive end, so for URL characters at offsets 5..9 the
                 // slice is 5..9, length 5.
                 StringSlice imageURL = new StringSlice(slice.Text, firstPosition, lastPosition);
-                StringSlice linkURL;
-                StringSlice footNote;
-                footNote = new StringSlice(string.Empty);
-                linkURL = new StringSlice(string.Empty);
+                StringSlice footNote = new StringSlice(string.Empty);
+                StringSlice linkURL = new StringSlice(string.Empty);
 
                 // Check if there is [footnote]
                 if (slice.CurrentChar == '[')
