@@ -28,7 +28,7 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Illustration
                 {
                     renderer.Write("</a>");
                 }
-                    renderer.Write("</td></tr></table>");
+                renderer.Write("</td></tr></table>");
                 
                 // The caption is HTML-escaped and written only when non-empty.
                 if (obj.FootNote.Length > 0)

@@ -38,8 +38,8 @@ namespace DranoNia.MarkdigExtension.DranoNiaImage.Picture
                     renderer.Write("<table cellspacing='0' cellpadding='0' border='0'><tr>")
                     .Write("<td class='footnote'><em>").WriteEscape(obj.FootNote.ToString()).Write("</em></td></tr></table>");
                 }
-                    // Closes the outer full-width table, so it must come after the caption.
-                    renderer.Write("</td></tr></table>");
+                // Closes the outer full-width table, so it must come after the caption.
+                renderer.Write("</td></tr></table>");
             }
         }
     }
